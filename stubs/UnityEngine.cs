@@ -115,12 +115,12 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            AddComponent<Transform>();
+            transform = AddComponent<Transform>();
             Engine.objects.Add(this);
         }
 
         public GameObject gameObject { get { return this; } }
-        public Transform transform { get { return GetComponent<Transform>(); } }
+        public Transform transform { get; }
 
         // Live: in the current scene, active, and under active parents only.
         public bool activeInHierarchy
