@@ -113,6 +113,7 @@ public class hudcamera : MonoBehaviour {
     {
         if (Input.GetKey(KeyCode.Escape))
         {
+            Time.timeScale = 1f;
             SceneManager.LoadScene("Bus Selection");
         }
         gameCalculation();
@@ -190,6 +191,7 @@ public class hudcamera : MonoBehaviour {
             PlayerPrefs.SetInt("Time", (int)levelTime);
             PlayerPrefs.SetString("GameOver", "LevelComplete");
             Application.LoadLevel("Game Over");
+            return;
         }
 
         // Tiers by remaining time: above 150 earns 150, above 50 up to 150 earns 100, and above 0
@@ -208,8 +210,7 @@ public class hudcamera : MonoBehaviour {
             earning = 75;
         }
 
-        // These checks run after the completion branch and write the same keys. If they trigger in
-        // the same frame, a crash or time-up overwrites a completed result.
+        // Reached only when the level was not completed this frame, so a completed result stays.
         if (lifes < 1)
         {
             PlayerPrefs.SetInt("Earning", 0);

@@ -302,8 +302,9 @@ public class JobTests
 
         Run("click MainMenu");
         Assert.Equal("Bus Selection", Program.scene);
-        Run("level 1", "key Escape", "frames 1");
+        Run("level 1", "click Pausefunction", "key Escape", "frames 1");
         Assert.Equal("Bus Selection", Program.scene);
+        Assert.Equal(1f, Time.timeScale);
         Assert.False(Application.quitAsked);
     }
 }
