@@ -113,8 +113,7 @@ public class hudcamera : MonoBehaviour {
     {
         if (Input.GetKey(KeyCode.Escape))
         {
-            Time.timeScale = 1f;
-            SceneManager.LoadScene("Bus Selection");
+            MainMenu();
         }
         gameCalculation();
     }
