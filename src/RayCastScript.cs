@@ -30,9 +30,8 @@ public class RayCastScript : MonoBehaviour {
 
     public void rayCastFunction()
     {
-        Vector3 fwd = transform.TransformDirection(Vector3.up);
-        Vector3 Forwardfwd = transform.TransformDirection(Vector3.forward);
-        if (Physics.Raycast(transform.position, -fwd, out hit))
+        Vector3 up = transform.TransformDirection(Vector3.up);
+        if (Physics.Raycast(transform.position, -up, out hit))
         {
             Debug.DrawLine(transform.position, hit.point, Color.red);
 
