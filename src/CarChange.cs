@@ -104,7 +104,7 @@ public class CarChange : MonoBehaviour
         }
 
         isLocked = false;
-        totalEarningTxt.text = " $ " + PlayerPrefs.GetInt("TotalEarning") + "";
+        totalEarningTxt.text = " $ " + PlayerPrefs.GetInt("TotalEarning");
 
         // The first vehicle is always marked as owned, so setLocks never shows the buy button for
         // index 0.
@@ -118,7 +118,7 @@ public class CarChange : MonoBehaviour
     void Update()
     {
         // Refreshed every frame so the balance reflects a purchase at once.
-        totalEarningTxt.text = " $ " + PlayerPrefs.GetInt("TotalEarning") + "";
+        totalEarningTxt.text = " $ " + PlayerPrefs.GetInt("TotalEarning");
         setLeftRightButtons(activeObjectIdx, 0, vehicleList.Length-1);
         // setLocks recomputes isLocked from saved ownership every frame, so a value set elsewhere
         // lasts only until the next Update.
