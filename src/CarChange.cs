@@ -268,14 +268,14 @@ public class CarChange : MonoBehaviour
 
         if (activeObjectIdx == 0 && PlayerPrefs.GetInt("Vehicle1") == 0)
         {
-            buyBtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+            buyBtn.GetComponent<Image>().color = Color.white;
             buyBtn.SetActive(true);
             isLocked = true;
         }
 
         if (activeObjectIdx == 1 && PlayerPrefs.GetInt("Vehicle2") == 0)
         {
-            buyBtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+            buyBtn.GetComponent<Image>().color = Color.white;
             lockedImage.SetActive(true);
             buyBtn.SetActive(true);
             isLocked = true;
@@ -283,7 +283,7 @@ public class CarChange : MonoBehaviour
 
         if (activeObjectIdx == 2 && PlayerPrefs.GetInt("Vehicle3") == 0)
         {
-            buyBtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+            buyBtn.GetComponent<Image>().color = Color.white;
             lockedImage.SetActive(true);
             buyBtn.SetActive(true);
             isLocked = true;
@@ -291,7 +291,7 @@ public class CarChange : MonoBehaviour
 
         if (activeObjectIdx == 3 && PlayerPrefs.GetInt("Vehicle4") == 0)
         {
-            buyBtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+            buyBtn.GetComponent<Image>().color = Color.white;
             lockedImage.SetActive(true);
             buyBtn.SetActive(true);
             isLocked = true;

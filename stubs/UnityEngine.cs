@@ -68,6 +68,7 @@ namespace UnityEngine
         }
 
         public static Color red { get { return new Color(1, 0, 0, 1); } }
+        public static Color white { get { return new Color(1, 1, 1, 1); } }
     }
 
     public class HideInInspector : Attribute
