@@ -7,13 +7,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, each driving the example's scenes with the commands a player types.
+/// Each test plays a part of the game in the example's scenes with the commands a player types.
 /// </summary>
-public class JobTests
+public class GameplayTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameplayTests()
     {
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
